@@ -1,0 +1,194 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class ZSpawn : MonoBehaviour {
+
+	//zombies 
+	public List<GameObject> currentZombie; 
+
+	GameObject[] mPool, fPool;
+	public GameObject prfMale, prfFemale;
+	public GameObject contain_current, contain_pool;
+	public GameObject appearFX;
+
+	//cross script
+	public GameControl gControl; 
+
+	//wave
+	int waveCount = 0;
+	int waveAmount, aliveInWave;
+	public Text waveText;
+	float nextSpawnTime;
+
+	//stats 
+	public int zKilled = 0;
+
+	//--------------------------------------------------------
+	//instantitating the pool first
+	public void preloadPool() {
+		// Builds 30 male and 30 female zombies up front; getObjFromPool only hands out inactive
+		// ones.
+		currentZombie = new List<GameObject>();
+		int poolSize = 30; 
+		mPool = new GameObject[poolSize]; 
+		fPool = new GameObject[poolSize]; 
+
+		for(int i=0; i<poolSize; i++) {
+			mPool[i] = Instantiate(prfMale) as GameObject; 
+			mPool[i].transform.parent = contain_pool.transform;
+			fPool[i] = Instantiate(prfFemale) as GameObject; 
+			fPool[i].transform.parent = contain_pool.transform;
+		}
+
+		gControl.onPreloadComplete();
+	}
+
+	public void startTheGame() {
+		StartCoroutine(takeTheSpawn());	
+	}
+	//--------------------------------------------------------
+	IEnumerator takeTheSpawn() {
+		yield return new WaitForSeconds(0.5f);
+
+		//show waves 
+		waveText.text = "WAVE " + (waveCount+1).ToString();
+
+		//how many
+		float addAmmount = CommonStats.rateOfWave * waveCount;
+		int minAmout = CommonStats.waveMin + (int)addAmmount;
+		int maxAxmout = CommonStats.waveMax + (int)addAmmount;
+		waveAmount = Random.Range(minAmout, maxAxmout);
+
+		// The wave ends when this count, decremented per kill, reaches zero.
+		aliveInWave = waveAmount;
+
+		yield return new WaitForSeconds(1.5f);
+
+		waveText.text = string.Empty;
+
+		//instantiating 
+		for(int i=0; i<waveAmount; i++) {
+
+			int zsex = Random.Range(0, 2);
+			GameObject[] poolToChosse = null; 
+			if(zsex == 0) {
+				poolToChosse = mPool; 
+			}else {
+				poolToChosse = fPool;
+			}
+
+			GameObject theZome = getObjFromPool(poolToChosse);
+			// An exhausted pool returns null and that zombie is not spawned.
+			if(theZome) {
+
+				setposiForZ(theZome); 
+				theZome.SetActive(true);
+
+				// waveCount starts at 0, so the first wave spawns level-0 zombies.
+				theZome.GetComponent<ZControl>().callMeUp(waveCount);
+				theZome.GetComponent<ZControl>().gControl = gControl;
+
+				currentZombie.Add(theZome);
+
+				theZome.transform.parent = contain_current.transform;
+
+				GameObject apf = CFX_SpawnSystem.GetNextObject(appearFX);
+				apf.transform.position = new Vector3(theZome.transform.position.x, 0.1f, theZome.transform.position.z);
+				apf.SetActive(true);
+
+				float delayBetween = Random.Range(0.2f, 0.8f);
+				yield return new WaitForSeconds(delayBetween);
+			} 
+		}
+	}
+
+	GameObject getObjFromPool(GameObject[] thePool) {
+		GameObject thatZ = null;
+		for(int i=0; i<thePool.Length; i++) {
+			if(!thePool[i].activeSelf) {
+				thatZ = thePool[i]; 
+				break;
+			} 
+		}
+		if(!thatZ) { 
+			Debug.Log("ZOM null"); 
+		}
+		return thatZ;
+	}
+
+	void setposiForZ(GameObject theZ) {
+		float posiX = CommonStats.spawnX[Random.Range(0, CommonStats.spawnX.Length)];
+		float posiY = prfMale.transform.position.y;
+		float posiZ = Random.Range(-7f, -12f);
+		theZ.transform.position = new Vector3(posiX, posiY, posiZ);
+	}
+	//--------------------------------------------------------
+	public void aGestureMatch(int gID){
+		List<GameObject> matchedZ = new List<GameObject>(); 
+
+		//take out the zombie match the id
+		for(int i=0; i<currentZombie.Count; i++) {
+			ZControl zCon = currentZombie[i].GetComponent<ZControl>();
+			if(zCon.myID == gID) {
+				matchedZ.Add(currentZombie[i]);
+			}
+		}
+
+		//there some in the list 
+		if(matchedZ.Count > 0) {
+			
+			// Picks the killable match with the largest z, nearest attackPosi; 100 stays out of
+			// range when none qualify, so no kill happens.
+			int toKill = 100;
+			float theZ = -50f;
+			for(int j=0; j<matchedZ.Count; j++) {
+				//match and isnt onedead
+				if(matchedZ[j].transform.position.z >= theZ
+					&& matchedZ[j].GetComponent<ZControl>().iCanDie) {
+
+					theZ = matchedZ[j].transform.position.z;
+					toKill = j; 
+				}
+			}
+				
+			if(toKill < matchedZ.Count && matchedZ[toKill]) {
+				matchedZ[toKill].GetComponent<ZControl>().imHit();
+				aZombieKilled(matchedZ[toKill]);
+			}
+		} 
+	}
+
+	public void aZombieKilled(GameObject thatZombie) {
+		// Removing it keeps a dying zombie out of later gesture matches and pushes.
+		currentZombie.Remove(thatZombie);
+
+		aliveInWave--;
+		zKilled++;
+	
+		checkWave(); 
+	}
+
+	void checkWave() {
+		// Starts the next wave once every zombie counted for this one has been killed.
+		if(aliveInWave <= 0) {
+			waveCount++;
+			StartCoroutine(takeTheSpawn());
+		} 
+	}
+
+	//--------------------------------------------------------
+	public void onResume() {
+		nextSpawnTime += CommonStats.pausedTime;
+
+		//refresh all z 
+		foreach(GameObject eachZ in currentZombie) {
+			eachZ.GetComponent<ZControl>().onResume();
+		}
+	}
+	//--------------------------------------------------------
+	public void gamesOver() { 
+		contain_current.SetActive(false); 
+	}
+}
