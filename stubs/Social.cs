@@ -1,0 +1,28 @@
+// Plain stand-in for the engine's social API: each call is passed to the active platform.
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms {
+	public interface ILocalUser {
+		void Authenticate(Action<bool> callback);
+	}
+
+	public interface ISocialPlatform {
+		ILocalUser localUser { get; }
+		void ReportScore(long score, string board, Action<bool> callback);
+		void ReportProgress(string achievementID, double progress, Action<bool> callback);
+		void ShowLeaderboardUI();
+		void ShowAchievementsUI();
+	}
+}
+
+namespace UnityEngine {
+	public static class Social {
+		public static ISocialPlatform Active;
+		public static ILocalUser localUser { get { return Active.localUser; } }
+		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
+		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
+		public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
+	}
+}
