@@ -29,7 +29,7 @@ public static class Program {
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	static void Call(string name, string method, object value) {
+	public static void Call(string name, string method, object value = null) {
 		GameObject g = Host.Find(name);
 		if (g == null) Console.WriteLine("no active object " + name);
 		else g.SendMessage(method, value);

@@ -187,24 +187,24 @@ public static class Scenes {
 	static void SkillPrefabs() {
 		Kill(0, "wind", 0, false, 3);
 		Skill1_Tele tele = Skill<Skill1_Tele>(1, "teleport");
-		tele.myRefillTime = 8f;
+		tele.myRefillTime = 4f;
 		tele.sfx = Effect("TeleportFX");
 		Skill2_Light light = Skill<Skill2_Light>(2, "lightning");
-		light.myRefillTime = 10f;
+		light.myRefillTime = 5f;
 		light.sfx = Effect("LightningFX");
 		light.rdma = light.gameObject.AddComponent<randomizeArray>();
 		light.gameObject.AddComponent<AudioSource>().clip = new AudioClip("thunder", 1f);
 		Kill(3, "earth", 1, true, 5);
 		Skill4_Mind mind = Skill<Skill4_Mind>(4, "mind");
-		mind.myRefillTime = 15f;
+		mind.myRefillTime = 6f;
 		mind.gameObject.AddComponent<AudioSource>().clip = new AudioClip("thriller", 4f);
 		Kill(5, "fire", 2, false, 5);
-		Skill<Skill_invi>(6, "invisible").myRefillTime = 20f;
+		Skill<Skill_invi>(6, "invisible").myRefillTime = 8f;
 		Skill7_Slow slow = Skill<Skill7_Slow>(7, "slow");
-		slow.myRefillTime = 8f;
+		slow.myRefillTime = 4f;
 		slow.sfx = Effect("SlowFX");
 		Skill8_control trap = Skill<Skill8_control>(8, "water");
-		trap.myRefillTime = 20f;
+		trap.myRefillTime = 8f;
 		trap.myWater = Obj("Water", trap.gameObject, false);
 		trap.myWater.transform.position = new Vector3(0f, 0f, -4f);
 		Collider water = trap.myWater.AddComponent<Collider>();
@@ -223,7 +223,7 @@ public static class Scenes {
 
 	static void Kill(int id, string name, int achiID, bool killAll, int zAmount) {
 		Skill_Kill k = Skill<Skill_Kill>(id, name);
-		k.myRefillTime = killAll ? 20f : 10f;
+		k.myRefillTime = killAll ? 8f : 5f;
 		k.sfx = Effect(name + "FX");
 		k.rdma = k.gameObject.AddComponent<randomizeArray>();
 		k.achiID = achiID;

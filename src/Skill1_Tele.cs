@@ -64,7 +64,7 @@ public class Skill1_Tele : MonoBehaviour {
 		int needed = 20;
 		// From the 20th use on, every use calls unlockAchievement again.
 		if(howMany >= needed) {
-			ldb.unlockAchievement(ACV.Invisible);
+			ldb.unlockAchievement(ACV.Teleportation);
 		}
 	}
 

@@ -75,7 +75,7 @@ public class Skill4_Mind : MonoBehaviour {
 		int danceNum = 500;
 
 		if (danceCount >= danceNum) {
-			ldb.unlockAchievement (ACV.Invisible);
+			ldb.unlockAchievement (ACV.MindMaster);
 		}
 
 	}	

@@ -44,7 +44,7 @@ public class Skill7_Slow : MonoBehaviour {
 		int slowNum = 20;
 
 		if (slowCount >= slowNum) {
-			ldb.unlockAchievement (ACV.Invisible);
+			ldb.unlockAchievement (ACV.Slowmo);
 		}
 
 	}	

@@ -27,7 +27,7 @@ public class Skill8_Water : MonoBehaviour {
 		int ach9Num = 500;
 
 		if (ach9Count >= ach9Num) {
-			ldb.unlockAchievement (ACV.Invisible);
+			ldb.unlockAchievement (ACV.Trap);
 		}
 
 	}

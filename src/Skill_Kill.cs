@@ -99,7 +99,7 @@ public class Skill_Kill : MonoBehaviour {
 		PlayerPrefs.SetInt (historyKey, windCount);
 
 		if (windCount >= unlockNum) {
-			ldb.unlockAchievement (ACV.Invisible);
+			ldb.unlockAchievement (new string[] {ACV.WindSurfer, ACV.EarthPower, ACV.Pyromancer}[achiID]);
 		}
 	}	
 }

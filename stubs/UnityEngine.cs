@@ -79,6 +79,8 @@ namespace UnityEngine {
 		internal List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 
+		public int childCount { get { return children.Count; } }
+
 		public Transform parent {
 			get { return parentTransform; }
 			set {
