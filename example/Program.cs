@@ -38,7 +38,7 @@ public static class Program {
 
 	/// <summary>The loaded scene and what the screen shows.</summary>
 	public static void Show() {
-		Console.WriteLine("scene " + new[] { "Home", "HowTo", "Play" }[Application.loadedLevel]);
+		Console.WriteLine("scene " + Host.Scene);
 		List<GameObject> shown = Host.Objects.ToList();
 		Console.WriteLine("objects: " + string.Join(", ", shown.GroupBy(g => g.name)
 			.Select(n => n.Count() > 1 ? n.Key + " x" + n.Count() : n.Key)));

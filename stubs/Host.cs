@@ -175,6 +175,7 @@ namespace StandIn {
 		public const float FrameLength = 1f / 30f;
 
 		public static bool Quit { get { return Engine.quit; } }
+		public static string Scene { get { return Engine.sceneNames[Application.loadedLevel]; } }
 		public static IEnumerable<GameObject> Objects { get { return Engine.objects.Where(Engine.Live).ToList(); } }
 
 		/// <summary>A fresh engine: no scenes, objects, prefabs or saved values; random numbers from the seed.</summary>
