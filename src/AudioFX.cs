@@ -20,7 +20,7 @@ public class AudioFX {
 		float startVolume = audioSource.volume;
 		audioSource.Play ();
 		while (audioSource.volume < 1.0f) {
-			audioSource.volume += startVolume * Time.deltaTime / FadeTime;
+			audioSource.volume += (1.0f - startVolume) * Time.deltaTime / FadeTime;
 
 			yield return null;
 		}

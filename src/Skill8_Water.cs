@@ -9,7 +9,7 @@ public class Skill8_Water : MonoBehaviour {
 	private void OnTriggerEnter(Collider other){
 
 		GameObject theZ = other.gameObject;
-		if (theZ.tag == zTag) {
+		if (theZ.tag == zTag && theZ.GetComponent<ZControl> ().iCanDie) {
 			theZ.GetComponent<ZControl> ().imHit ();
 			spawn.aZombieKilled (theZ);
 			checkUnlockAchi ();

@@ -83,6 +83,7 @@ public class SkillLoader : MonoBehaviour {
 	public void onResume() {
 		// Moves the ready time by the paused span so paused time doesn't count towards the refill.
 		nextFullTime += CommonStats.pausedTime;
+		startCountTime += CommonStats.pausedTime;
 		if(skillHaveTime) {
 			mySkillOBJ.SendMessage("onResume"); 
 		}

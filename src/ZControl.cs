@@ -182,7 +182,9 @@ public class ZControl : MonoBehaviour {
 
 			yield return new WaitForSeconds(0.2f); 
 
-			gControl.onHit();
+			if(zState == myState.Attacking) {
+				gControl.onHit();
+			}
 
 			//next atk
 			StartCoroutine(makeSomeNoise());

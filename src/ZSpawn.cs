@@ -100,7 +100,11 @@ public class ZSpawn : MonoBehaviour {
 
 				float delayBetween = Random.Range(0.2f, 0.8f);
 				yield return new WaitForSeconds(delayBetween);
-			} 
+			} else {
+				// A zombie that isn't spawned doesn't count as alive in this wave.
+				aliveInWave--;
+				checkWave();
+			}
 		}
 	}
 

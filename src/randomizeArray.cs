@@ -15,7 +15,7 @@ public class randomizeArray : MonoBehaviour {
 		var array = oriArray;
 		for(int i = array.Length - 1; i > 0; i--)
 		{
-			int r = Random.Range(0, i);
+			int r = Random.Range(0, i + 1);
 			int tmp = array[i];
 			array[i] = array[r];
 			array[r] = tmp;
@@ -27,7 +27,7 @@ public class randomizeArray : MonoBehaviour {
 		var array = oriArray;
 		for(int i = array.Length - 1; i > 0; i--)
 		{
-			int r = Random.Range(0, i);
+			int r = Random.Range(0, i + 1);
 			string tmp = array[i];
 			array[i] = array[r];
 			array[r] = tmp;
@@ -46,7 +46,7 @@ public class randomizeArray : MonoBehaviour {
 		var array = theArr;
 		for(int i = array.Count- 1; i > 0; i--)
 		{
-			int r = Random.Range(0, i);
+			int r = Random.Range(0, i + 1);
 			int tmp = (int) array[i];
 			array[i] = array[r];
 			array[r] = tmp;

@@ -115,6 +115,12 @@ public class HomeTests {
 		music.StopAll();
 		Host.Wait(1f);
 		Assert.False(source.isPlaying);
+		source.volume = 0f;
+		music.makeFadeIn(1f);
+		Host.Wait(0.5f);
+		Assert.InRange(source.volume, 0.4f, 0.6f);
+		Host.Wait(0.6f);
+		Assert.True(source.volume >= 1f);
 	}
 
 	[Fact]
@@ -156,6 +162,9 @@ public class HomeTests {
 		Assert.Equal(new[] { "a", "b", "c" }, r.shuffleStringArray(new[] { "a", "b", "c" }).OrderBy(s => s));
 		ArrayList list = r.shuffleArrayList(r.creatSimpleArrayListInt(4));
 		Assert.Equal(new[] { 0, 1, 2, 3 }, list.Cast<int>().OrderBy(i => i));
+		Assert.Contains(Enumerable.Range(0, 20), _ => r.shuffleInt(new[] { 0, 1 })[0] == 0);
+		Assert.Contains(Enumerable.Range(0, 20), _ => r.shuffleStringArray(new[] { "a", "b" })[0] == "a");
+		Assert.Contains(Enumerable.Range(0, 20), _ => (int) r.shuffleArrayList(r.creatSimpleArrayListInt(2))[0] == 0);
 
 		Assert.Equal("the quick\nbrown fox\njumps", button.AddComponent<resizeTheText>().ResolveTextSize("the quick brown fox jumps", 10));
 

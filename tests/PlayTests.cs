@@ -72,6 +72,14 @@ public class PlayTests {
 		}
 		Assert.Equal(first, Game.Spawn.zKilled);
 		Assert.True(Game.Until(() => wave.text == "WAVE 2", 1f));
+		// An exhausted pool: the zombies it can't give don't hold the next wave back.
+		typeof(ZSpawn).GetField("mPool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Game.Spawn, new GameObject[0]);
+		Host.Wait(5f);
+		while (Game.Zombies.Count > 0) {
+			Assert.True(Game.Until(() => Game.Killable.Count > 0, 8f));
+			Game.Draw(Scenes.Signs[Game.Killable[0].myID]);
+		}
+		Assert.True(Game.Until(() => wave.text == "WAVE 3", 1f));
 	}
 
 	[Fact]
@@ -90,7 +98,12 @@ public class PlayTests {
 		Assert.True(z.transform.position.z >= CommonStats.attackPosi);
 		Host.Wait(0.3f);
 		Assert.Contains(gc.hth, h => !Full(h));
+		// Killed in the wind-up of its next attack, it doesn't hit.
+		Host.Wait(1.8f);
+		int full = gc.hth.Count(Full);
 		z.imHit();
+		Host.Wait(0.3f);
+		Assert.Equal(full, gc.hth.Count(Full));
 		Assert.Equal(ZControl.myState.PrepareToDie, z.zState);
 		Assert.False(z.iCanDie || z.gSign.activeSelf);
 		Host.Wait(1f);
@@ -308,11 +321,15 @@ public class PlayTests {
 	public void TheWaterTrapKillsZombiesThatEnterItForFifteenSeconds() {
 		Game.Start(8, 0, 1);
 		PlayerPrefs.SetInt("WaterKilled", 499);
-		Assert.True(Game.Until(() => Game.Ready(Game.Get<SkillLoader>("SkillLoader1")), 9f));
+		// A zombie already dying where the water comes isn't killed again.
+		Assert.True(Game.Until(() => Game.Ready(Game.Get<SkillLoader>("SkillLoader1")) && Game.Killable.Any(z => z.transform.position.z > -4.4f), 20f));
+		Game.Spawn.aGestureMatch(Game.Killable.OrderBy(z => z.transform.position.z).Last().myID);
+		int inWater = Game.Killable.Count(z => Math.Abs(z.transform.position.z + 4f) < 0.9f);
 		Game.Call("SkillLoader1", "onUse");
+		Assert.Equal(1 + inWater, Game.Spawn.zKilled);
 		Assert.NotNull(Host.Find("Water"));
 		Assert.Equal("waterIcon", Game.Get<Image>("Timer1").sprite.name);
-		Assert.True(Game.Until(() => Game.Spawn.zKilled > 0, 14f));
+		Assert.True(Game.Until(() => Game.Spawn.zKilled > 1, 14f));
 		Assert.Equal(new[] { ACV.Trap }, Game.Unlocked);
 		Host.Wait(15f);
 		Assert.Null(Host.Find("Water"));
