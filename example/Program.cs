@@ -19,15 +19,18 @@ public static class Program {
 			if (w[0] == "wait" && w.Length == 2) Host.Wait(Number(w[1]));
 			else if (w[0] == "call" && w.Length >= 3) Call(w[1], w[2], w.Length > 3 ? int.Parse(w[3]) : (object)null);
 			else if (w[0] == "key" && w.Length == 2 && w[1] == "escape") Host.PressKey(KeyCode.Escape);
-			else if (w[0] == "draw" && w.Length > 1) {
-				Host.Draw(w.Skip(1).Select(p => p.Split(',')).Select(p => new Vector2(Number(p[0]), Number(p[1]))).ToList());
-			}
+			else if (w[0] == "draw" && w.Length > 1) Host.Draw(Points(w.Skip(1)));
 			else if (w[0] == "show") Show();
 			else Console.WriteLine("commands: wait SECONDS | call OBJECT METHOD [INT] | key escape | draw X,Y X,Y ... | show");
 		}
 	}
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	/// <summary>A stroke's points from "X,Y" pairs.</summary>
+	public static List<Vector2> Points(IEnumerable<string> pairs) {
+		return pairs.Select(p => p.Split(',')).Select(p => new Vector2(Number(p[0]), Number(p[1]))).ToList();
+	}
 
 	public static void Call(string name, string method, object value = null) {
 		GameObject g = Host.Find(name);

@@ -18,9 +18,7 @@ public class GestureTests {
 		{ "nine", "410,660 400,690 372,703 343,690 333,660 345,632 372,622 400,636 410,660 409,610 407,560 405,505" },
 	};
 
-	public static List<Vector2> Points(string stroke) {
-		return stroke.Split(' ').Select(p => p.Split(',')).Select(p => new Vector2(float.Parse(p[0]), float.Parse(p[1]))).ToList();
-	}
+	public static List<Vector2> Points(string stroke) { return Program.Points(stroke.Split(' ')); }
 
 	[Fact]
 	public void EachDigitIsRecognizedWithBothComparisonsAndATapIsNot() {

@@ -51,6 +51,14 @@ public class PlayTests {
 		Assert.True(Game.Until(() => Game.Zombies.Count > 0, 2.5f));
 	}
 
+	/// <summary>Draws the sign of each zombie of the wave once it can die, until none is left.</summary>
+	static void KillTheWave() {
+		while (Game.Zombies.Count > 0) {
+			Assert.True(Game.Until(() => Game.Killable.Count > 0, 8f));
+			Game.Draw(Scenes.Signs[Game.Killable[0].myID]);
+		}
+	}
+
 	[Fact]
 	public void WavesAreShownSpawnFromThePoolAndTheNextStartsWhenTheLastIsKilled() {
 		Game.Start(0, 1, 2);
@@ -66,19 +74,13 @@ public class PlayTests {
 		Host.Wait(5f);
 		int first = Game.Zombies.Count;
 		Assert.InRange(first, CommonStats.waveMin, CommonStats.waveMax - 1);
-		while (Game.Zombies.Count > 0) {
-			Assert.True(Game.Until(() => Game.Killable.Count > 0, 8f));
-			Game.Draw(Scenes.Signs[Game.Killable[0].myID]);
-		}
+		KillTheWave();
 		Assert.Equal(first, Game.Spawn.zKilled);
 		Assert.True(Game.Until(() => wave.text == "WAVE 2", 1f));
 		// An exhausted pool: the zombies it can't give don't hold the next wave back.
 		typeof(ZSpawn).GetField("mPool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Game.Spawn, new GameObject[0]);
 		Host.Wait(5f);
-		while (Game.Zombies.Count > 0) {
-			Assert.True(Game.Until(() => Game.Killable.Count > 0, 8f));
-			Game.Draw(Scenes.Signs[Game.Killable[0].myID]);
-		}
+		KillTheWave();
 		Assert.True(Game.Until(() => wave.text == "WAVE 3", 1f));
 	}
 
