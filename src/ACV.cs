@@ -44,7 +44,7 @@ public class ACV {
 	/// </summary>
 	public	static		string					WindSurfer				= "ACHIEVEMENT_ID_WIND_SURFER";
 	public	static		string					Teleportation			= "ACHIEVEMENT_ID_TELEPORTATION";
-	public	static		string					ntLightning				= "ACHIEVEMENT_ID_LIGHTNING";
+	public	static		string					Lightning				= "ACHIEVEMENT_ID_LIGHTNING";
 	public	static		string					EarthPower				= "ACHIEVEMENT_ID_EARTH_POWER";
 
 	public	static		string					MindMaster				= "ACHIEVEMENT_ID_MIND_MASTER";

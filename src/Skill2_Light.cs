@@ -97,7 +97,7 @@ public class Skill2_Light : MonoBehaviour {
 		int lightNum = 100;
 
 		if (lightCount >= lightNum) {
-			ldb.unlockAchievement (ACV.ntLightning);
+			ldb.unlockAchievement (ACV.Lightning);
 		}
 
 	}	

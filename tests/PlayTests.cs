@@ -288,7 +288,7 @@ public class PlayTests {
 		Host.Wait(4.4f);
 		Assert.All(hit, z => Assert.False(z.gameObject.activeSelf));
 		Assert.Equal(hit.Count, Game.Spawn.zKilled);
-		Assert.Equal(new[] { ACV.ntLightning }, Game.Unlocked);
+		Assert.Equal(new[] { ACV.Lightning }, Game.Unlocked);
 	}
 
 	[Fact]
