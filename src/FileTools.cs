@@ -7,11 +7,7 @@ public static class FileTools{
     public static string Read(string path)
     {
         // File.ReadAllText throws if the file is missing; call Exists first.
-        string result = string.Empty;
-
-        result = File.ReadAllText(path);
-
-        return result;
+        return File.ReadAllText(path);
     }
 
     public static void Write(string path, string contents)

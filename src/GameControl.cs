@@ -90,7 +90,6 @@ public class GameControl : MonoBehaviour {
 			Time.timeScale = 0.0f;
 			_playUI.SetActive(false);
 			_gstControl.SetActive(false);
-			_playUI.SetActive(false);
 			_pause.SetActive(true);
 			timeOnPause = Time.time;
 			_AD.showTheInter();

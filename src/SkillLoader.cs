@@ -26,8 +26,8 @@ public class SkillLoader : MonoBehaviour {
 		imgBackFill.color = new Color(1f, 1f, 1f, 0.3f);
 
 		string thePath = "Skills/skill" + sid.ToString();
-		GameObject theSkill = (GameObject)Resources.Load<GameObject>(thePath);
-		mySkillOBJ = Instantiate(theSkill) as GameObject;
+		GameObject theSkill = Resources.Load<GameObject>(thePath);
+		mySkillOBJ = Instantiate(theSkill);
 		// The skill prefab gets this loader through giveItToMe and reports its icon and refill
 		// time back through getSkillInfo.
 		mySkillOBJ.SendMessage("giveItToMe", GetComponent<SkillLoader>());

@@ -26,8 +26,7 @@ public class Skill_invi : MonoBehaviour {
 	}
 
 	private void useSkill(){
-		GameControl gC = spawn.gControl;
-		gC.imInvicible = true;
+		spawn.gControl.imInvicible = true;
 		uiIcon.sprite = myIcon;
 		uiScale.sizeDelta = new Vector2(fullScale, uiScale.sizeDelta.y);
 		endTime = Time.time + remainTime;
@@ -45,8 +44,7 @@ public class Skill_invi : MonoBehaviour {
 			} else {
 				counting = false;
 				loaderControl.uiDisplay.SetActive(false);
-				GameControl gC = spawn.gControl;
-				gC.imInvicible = false;
+				spawn.gControl.imInvicible = false;
 			}
 		}
 	}

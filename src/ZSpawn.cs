@@ -36,9 +36,9 @@ public class ZSpawn : MonoBehaviour {
 		fPool = new GameObject[poolSize]; 
 
 		for(int i=0; i<poolSize; i++) {
-			mPool[i] = Instantiate(prfMale) as GameObject; 
+			mPool[i] = Instantiate(prfMale); 
 			mPool[i].transform.parent = contain_pool.transform;
-			fPool[i] = Instantiate(prfFemale) as GameObject; 
+			fPool[i] = Instantiate(prfFemale); 
 			fPool[i].transform.parent = contain_pool.transform;
 		}
 

@@ -8,7 +8,7 @@ public class buttonClickEff : MonoBehaviour {
 	}
 
 	private IEnumerator scaleEff(GameObject bt, float dura){
-		Vector3 ori = new Vector3 (bt.transform.localScale.x, bt.transform.localScale.y, bt.transform.localScale.z);
+		Vector3 ori = bt.transform.localScale;
 		Vector3 tg = new Vector3 (ori.x * 1.2f, ori.y * 1.2f, ori.z);
 		float time1 = 0.6f * dura;
 		float time2 = 0.4f * dura;

@@ -11,8 +11,7 @@ public class randomizeArray : MonoBehaviour {
 		return creatOne;
 	}
 
-	public int[] shuffleInt(int[] oriArray){
-		var array = oriArray;
+	public int[] shuffleInt(int[] array){
 		for(int i = array.Length - 1; i > 0; i--)
 		{
 			int r = Random.Range(0, i + 1);
@@ -23,8 +22,7 @@ public class randomizeArray : MonoBehaviour {
 		return array;
 	}
 
-	public string[] shuffleStringArray(string[] oriArray){
-		var array = oriArray;
+	public string[] shuffleStringArray(string[] array){
 		for(int i = array.Length - 1; i > 0; i--)
 		{
 			int r = Random.Range(0, i + 1);
@@ -42,8 +40,7 @@ public class randomizeArray : MonoBehaviour {
 		}
 		return creatOne;
 	}
-	public ArrayList shuffleArrayList(ArrayList theArr){
-		var array = theArr;
+	public ArrayList shuffleArrayList(ArrayList array){
 		for(int i = array.Count- 1; i > 0; i--)
 		{
 			int r = Random.Range(0, i + 1);

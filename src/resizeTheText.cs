@@ -6,7 +6,7 @@ public class resizeTheText : MonoBehaviour {
 	public string ResolveTextSize(string input, int lineLength) {
 		
 		// Split string by char " "         
-		string[] words = input.Split(" "[0]);
+		string[] words = input.Split(' ');
 		// Prepare result
 		string result = "";          
 		// Temp line string
