@@ -19,21 +19,21 @@ public class EndGame : MonoBehaviour {
 		// Restored here too, since the play scene may end with timeScale at 0.
 		Time.timeScale = 1.0f;
 		int theScore = zpa.zKilled;
-		int bs = 0;
+		int bestScore = 0;
 		if(PlayerPrefs.HasKey(sKey)){
-			bs = PlayerPrefs.GetInt(sKey);
+			bestScore = PlayerPrefs.GetInt(sKey);
 		}
 
 		// Only a strictly higher score is saved and posted; a tie shows the old best.
-		if(theScore > bs){
+		if(theScore > bestScore){
 			txtScore.text = "ZOMBIE KILLED: " + theScore.ToString() + "\nnew best score";
 			PlayerPrefs.SetInt(sKey, theScore);
 			ldb.postScoreToLeaderBoard(theScore, lID);
 		}
 		else{
 			// Zero kills with no saved best shows "NO SCORE".
-			if(bs > 0){
-				txtScore.text = "ZOMBIE KILLED: " + theScore.ToString() + "\nbest score:" + bs.ToString();
+			if(bestScore > 0){
+				txtScore.text = "ZOMBIE KILLED: " + theScore.ToString() + "\nbest score:" + bestScore.ToString();
 			}
 			else{
 				txtScore.text = "NO SCORE";

@@ -38,8 +38,8 @@ public class Skill1_Tele : MonoBehaviour {
 				zom.GetComponent<ZControl>().rotateToTarget();
 
 				GameObject apf = CFX_SpawnSystem.GetNextObject(sfx);
-				Vector3 z = zom.transform.position;
-				apf.transform.position = new Vector3(z.x, 0.5f, z.z); 
+				Vector3 zPos = zom.transform.position;
+				apf.transform.position = new Vector3(zPos.x, 0.5f, zPos.z); 
 				apf.SetActive(true);
 			}
 

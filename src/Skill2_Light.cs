@@ -72,8 +72,8 @@ public class Skill2_Light : MonoBehaviour {
 
 		Animation anim = theZ.GetComponent<Animation>();
 		GameObject theFX = CFX_SpawnSystem.GetNextObject (sfx, false);
-		Vector3 pff = theZ.transform.position;
-		theFX.transform.position = new Vector3(pff.x, 0, pff.z);
+		Vector3 zPos = theZ.transform.position;
+		theFX.transform.position = new Vector3(zPos.x, 0, zPos.z);
 		theFX.SetActive (true);
 
 		yield return new WaitForSeconds (CommonStats.dura_idle);

@@ -23,8 +23,8 @@ public class Skill7_Slow : MonoBehaviour {
 				theZ.GetComponent<ZControl> ().slowDown (0.5f);
 
 				GameObject theFX = CFX_SpawnSystem.GetNextObject (sfx, false);
-				Vector3 pff = theZ.transform.position;
-				theFX.transform.position = new Vector3 (pff.x, 0, pff.z);
+				Vector3 zPos = theZ.transform.position;
+				theFX.transform.position = new Vector3 (zPos.x, 0, zPos.z);
 				theFX.SetActive (true);
 			}
 				

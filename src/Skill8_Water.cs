@@ -17,16 +17,16 @@ public class Skill8_Water : MonoBehaviour {
 	}
 
 	private void checkUnlockAchi(){
-		string ach9Key = "WaterKilled";
-		int ach9Count = 0;
-		if (PlayerPrefs.HasKey(ach9Key)) {
-			ach9Count = PlayerPrefs.GetInt (ach9Key);
+		string waterHistory = "WaterKilled";
+		int waterCount = 0;
+		if (PlayerPrefs.HasKey(waterHistory)) {
+			waterCount = PlayerPrefs.GetInt (waterHistory);
 		}
-		ach9Count++;
-		PlayerPrefs.SetInt (ach9Key, ach9Count);
-		int ach9Num = 500;
+		waterCount++;
+		PlayerPrefs.SetInt (waterHistory, waterCount);
+		int waterNum = 500;
 
-		if (ach9Count >= ach9Num) {
+		if (waterCount >= waterNum) {
 			ldb.unlockAchievement (ACV.Trap);
 		}
 

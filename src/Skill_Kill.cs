@@ -46,8 +46,8 @@ public class Skill_Kill : MonoBehaviour {
 						theZ.GetComponent<ZControl>().imHit ();
 
 						GameObject theFX = CFX_SpawnSystem.GetNextObject (sfx, false);
-						Vector3 pff = theZ.transform.position;
-						theFX.transform.position = new Vector3(pff.x, 0, pff.z);
+						Vector3 zPos = theZ.transform.position;
+						theFX.transform.position = new Vector3(zPos.x, 0, zPos.z);
 						theFX.SetActive (true);
 
 						spawn.aZombieKilled (theZ);
@@ -69,8 +69,8 @@ public class Skill_Kill : MonoBehaviour {
 						theZ.GetComponent<ZControl> ().imHit ();
 
 						GameObject theFX = CFX_SpawnSystem.GetNextObject (sfx, false);
-						Vector3 pff = theZ.transform.position;
-						theFX.transform.position = new Vector3(pff.x, 1, pff.z);
+						Vector3 zPos = theZ.transform.position;
+						theFX.transform.position = new Vector3(zPos.x, 1, zPos.z);
 						theFX.SetActive (true);
 
 						spawn.aZombieKilled (theZ);
@@ -91,14 +91,14 @@ public class Skill_Kill : MonoBehaviour {
 
 	}
 	private void checkUnlockAchi(string historyKey, int added, int unlockNum){
-		int windCount = 0;
+		int killCount = 0;
 		if (PlayerPrefs.HasKey(historyKey)) {
-			windCount = PlayerPrefs.GetInt (historyKey);
+			killCount = PlayerPrefs.GetInt (historyKey);
 		}
-		windCount += added;
-		PlayerPrefs.SetInt (historyKey, windCount);
+		killCount += added;
+		PlayerPrefs.SetInt (historyKey, killCount);
 
-		if (windCount >= unlockNum) {
+		if (killCount >= unlockNum) {
 			ldb.unlockAchievement (new string[] {ACV.WindSurfer, ACV.EarthPower, ACV.Pyromancer}[achiID]);
 		}
 	}	

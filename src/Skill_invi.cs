@@ -53,16 +53,16 @@ public class Skill_invi : MonoBehaviour {
 		endTime = endTime + CommonStats.pausedTime;
 	}
 	private void checkUnlockAchi(){
-		string ach7Key = "InvisibleHistory";
-		int ach7Count = 0;
-		if (PlayerPrefs.HasKey(ach7Key)) {
-			ach7Count = PlayerPrefs.GetInt (ach7Key);
+		string invisibleHistory = "InvisibleHistory";
+		int invisibleCount = 0;
+		if (PlayerPrefs.HasKey(invisibleHistory)) {
+			invisibleCount = PlayerPrefs.GetInt (invisibleHistory);
 		}
-		ach7Count++;
-		PlayerPrefs.SetInt (ach7Key, ach7Count);
-		int ach7Num = 20;
+		invisibleCount++;
+		PlayerPrefs.SetInt (invisibleHistory, invisibleCount);
+		int invisibleNum = 20;
 
-		if (ach7Count >= ach7Num) {
+		if (invisibleCount >= invisibleNum) {
 			ldb.unlockAchievement (ACV.Invisible);
 		}
 	}	

@@ -56,10 +56,10 @@ public class ZSpawn : MonoBehaviour {
 		waveText.text = "WAVE " + (waveCount+1).ToString();
 
 		//how many
-		float addAmmount = CommonStats.rateOfWave * waveCount;
-		int minAmout = CommonStats.waveMin + (int)addAmmount;
-		int maxAxmout = CommonStats.waveMax + (int)addAmmount;
-		waveAmount = Random.Range(minAmout, maxAxmout);
+		float addAmount = CommonStats.rateOfWave * waveCount;
+		int minAmount = CommonStats.waveMin + (int)addAmount;
+		int maxAmount = CommonStats.waveMax + (int)addAmount;
+		waveAmount = Random.Range(minAmount, maxAmount);
 
 		// The wave ends when this count, decremented per kill, reaches zero.
 		aliveInWave = waveAmount;
@@ -72,30 +72,30 @@ public class ZSpawn : MonoBehaviour {
 		for(int i=0; i<waveAmount; i++) {
 
 			int zsex = Random.Range(0, 2);
-			GameObject[] poolToChosse = null; 
+			GameObject[] poolToChoose = null; 
 			if(zsex == 0) {
-				poolToChosse = mPool; 
+				poolToChoose = mPool; 
 			}else {
-				poolToChosse = fPool;
+				poolToChoose = fPool;
 			}
 
-			GameObject theZome = getObjFromPool(poolToChosse);
+			GameObject theZombie = getObjFromPool(poolToChoose);
 			// An exhausted pool returns null and that zombie is not spawned.
-			if(theZome) {
+			if(theZombie) {
 
-				setposiForZ(theZome); 
-				theZome.SetActive(true);
+				setPosiForZ(theZombie); 
+				theZombie.SetActive(true);
 
 				// waveCount starts at 0, so the first wave spawns level-0 zombies.
-				theZome.GetComponent<ZControl>().callMeUp(waveCount);
-				theZome.GetComponent<ZControl>().gControl = gControl;
+				theZombie.GetComponent<ZControl>().callMeUp(waveCount);
+				theZombie.GetComponent<ZControl>().gControl = gControl;
 
-				currentZombie.Add(theZome);
+				currentZombie.Add(theZombie);
 
-				theZome.transform.parent = contain_current.transform;
+				theZombie.transform.parent = contain_current.transform;
 
 				GameObject apf = CFX_SpawnSystem.GetNextObject(appearFX);
-				apf.transform.position = new Vector3(theZome.transform.position.x, 0.1f, theZome.transform.position.z);
+				apf.transform.position = new Vector3(theZombie.transform.position.x, 0.1f, theZombie.transform.position.z);
 				apf.SetActive(true);
 
 				float delayBetween = Random.Range(0.2f, 0.8f);
@@ -122,7 +122,7 @@ public class ZSpawn : MonoBehaviour {
 		return thatZ;
 	}
 
-	void setposiForZ(GameObject theZ) {
+	void setPosiForZ(GameObject theZ) {
 		float posiX = CommonStats.spawnX[Random.Range(0, CommonStats.spawnX.Length)];
 		float posiY = prfMale.transform.position.y;
 		float posiZ = Random.Range(-7f, -12f);

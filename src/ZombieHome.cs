@@ -33,17 +33,17 @@ public class ZombieHome : MonoBehaviour {
 	void Update () {
 		if(zState == myState.Burrowing || zState == myState.Dancing){
 			if (Time.time >= nextActionTime) {
-				swithAnim (myState.Idle, idleAnim, idleDura);
+				switchAnim (myState.Idle, idleAnim, idleDura);
 			} 
 		}
 		if (zState == myState.Idle) {
 			if (Time.time >= nextActionTime) {
-				swithAnim (myState.Dancing, danceAnim, danceDura);
+				switchAnim (myState.Dancing, danceAnim, danceDura);
 			} 
 		}
 	}
 
-	void swithAnim(myState nState, string[] aLib, float[] dLib){
+	void switchAnim(myState nState, string[] aLib, float[] dLib){
 		int aIndex = Random.Range (0, aLib.Length);
 		theNextAnim = aLib[aIndex];
 		nextActionTime = Time.time + dLib[aIndex];
