@@ -76,8 +76,8 @@ public class ZControl : MonoBehaviour {
 		} 
 
 		//speed increase 6% for each level
-		float beAbleSpeed = 1f + (0.06f * theLevel);
-		mySpeed = mySpeed * beAbleSpeed; 
+		float levelBoost = 1f + (0.06f * theLevel);
+		mySpeed = mySpeed * levelBoost; 
 
 		myMove = new Vector3(0f, 0f, mySpeed); 
 		// Walking begins at 90% of the burrow clip length, slightly before it ends.
